@@ -72,6 +72,7 @@ public class TrackTests : Scene
 		Host.Run(0.02f);
 		Assert.Equal(30, gbase.transform.childCount);
 		Host.Run(5.08f);
+		Assert.InRange(planebase.transform.position.z, -780, -740);
 		Assert.NotNull(GameObject.Find("gblock14"));
 		Assert.Null(GameObject.Find("gblock15"));
 		Host.Run(2);
