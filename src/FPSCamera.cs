@@ -11,6 +11,8 @@ public class FPSCamera : MonoBehaviour
 	private float startingRotation;
 	private float xAngle;
 	private float yAngle;
+	private float mouseX;
+	private float mouseY;
 	public bool isActive = true;
 	public float maxYAngle = 60.0f;
 	public float minYAngle = -60.0f;
@@ -41,10 +43,11 @@ public class FPSCamera : MonoBehaviour
 
 		ApplyCameraSettings();
 
-		// Mouse axes are per-frame deltas; scaling by deltaTime inside FixedUpdate ties turn speed
-		// to the fixed step.
-		xAngle += Input.GetAxis ("Mouse X") * xSpeed * Time.deltaTime;
-		yAngle += Input.GetAxis ("Mouse Y") * ySpeed * Time.deltaTime;
+		// Mouse axes are per-frame deltas, summed in Update so that each is applied once whatever
+		// the frame rate; scaling by deltaTime inside FixedUpdate ties turn speed to the fixed step.
+		xAngle += mouseX * xSpeed * Time.deltaTime;
+		yAngle += mouseY * ySpeed * Time.deltaTime;
+		mouseX = mouseY = 0;
 		
 		//y axis range limit
 		if(yAngle > maxYAngle)
@@ -75,7 +78,10 @@ public class FPSCamera : MonoBehaviour
 
 	private void Update ()
 	{
-
+		if(!isActive)
+			return;
+		mouseX += Input.GetAxis ("Mouse X");
+		mouseY += Input.GetAxis ("Mouse Y");
 	} //end Update
 	
 } //end FPSCamera

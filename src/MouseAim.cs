@@ -14,6 +14,8 @@ public class MouseAim : MonoBehaviour
 	public float yRate = 45.0f;
 	public float maxYAngle = 60.0f;
 	public float minYAngle = -60.0f;
+	private float mouseX;
+	private float mouseY;
 	
 	private void Start ()
 	{
@@ -35,8 +37,10 @@ public class MouseAim : MonoBehaviour
 		if(dynamicCamera == null)
 		    return;
 		
-		xAngle += Input.GetAxis ("Mouse X") * xRate * Time.deltaTime;
-		yAngle += Input.GetAxis ("Mouse Y") * yRate * Time.deltaTime;
+		// Mouse deltas are summed each frame in Update, so each is applied once whatever the frame rate.
+		xAngle += mouseX * xRate * Time.deltaTime;
+		yAngle += mouseY * yRate * Time.deltaTime;
+		mouseX = mouseY = 0;
 		
 		//clamp the y axis
 		if(yAngle > maxYAngle)
@@ -61,6 +65,14 @@ public class MouseAim : MonoBehaviour
 		dynamicCamera.SetManualAngle(newPosition);
 		
 	} //end FixedUpdate
+	
+	private void Update ()
+	{
+		if(!isActive)
+			return;
+		mouseX += Input.GetAxis ("Mouse X");
+		mouseY += Input.GetAxis ("Mouse Y");
+	} //end Update
 	
 	public float DegreesToRadians(float degrees)
 	{

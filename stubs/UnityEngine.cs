@@ -293,8 +293,8 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		public static float time { get { return Host.frame * deltaTime; } }
-		public static float deltaTime { get { return 0.02f; } }
+		public static float time { get { return (float)Host.time; } }
+		public static float deltaTime { get { return Host.fixedStep ? Host.fixedDeltaTime : Host.frameTime; } }
 	} //end Time
 
 	public static class Input
@@ -387,33 +387,48 @@ namespace UnityEngine
 	/// </summary>
 	public static class Host
 	{
-		internal static int frame;
+		internal const float fixedDeltaTime = 0.02f;
+		internal static double time;
+		internal static bool fixedStep;
+		private static int fixedSteps;
 
 		/// <summary>
-		/// Runs 0.02 s steps: each MonoBehaviour of the scene gets Start before its first call, then
-		/// FixedUpdate, Update and LateUpdate; then the time advances.
+		/// The host's setting: the seconds a frame takes, 0.02 s unless a test sets it.
+		/// </summary>
+		public static float frameTime = fixedDeltaTime;
+
+		/// <summary>
+		/// Runs frames: each MonoBehaviour of the scene gets Start before its first call; FixedUpdate
+		/// runs in 0.02 s steps, as many as catch up with the frame's time, then Update and LateUpdate
+		/// run once; then the time advances.
 		/// </summary>
 		public static void Run(float seconds)
 		{
-			for(int step = (int)Math.Round(seconds / Time.deltaTime); step > 0; step--)
+			for(int step = (int)Math.Round(seconds / frameTime); step > 0; step--)
 			{
-				foreach(string phase in new[] { "FixedUpdate", "Update", "LateUpdate" })
-				{
-					foreach(MonoBehaviour behaviour in GameObject.scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-					{
-						if(!GameObject.scene.Contains(behaviour.gameObject))
-							continue;
-						if(!behaviour.started)
-						{
-							behaviour.started = true;
-							behaviour.Call("Start");
-						}
-						behaviour.Call(phase);
-					}
-				}
-				frame++;
+				for(fixedStep = true; fixedSteps * (double)fixedDeltaTime <= time + 1e-6; fixedSteps++)
+					Call("FixedUpdate");
+				fixedStep = false;
+				Call("Update");
+				Call("LateUpdate");
+				time += frameTime;
 			}
 		} //end Run
+
+		private static void Call(string phase)
+		{
+			foreach(MonoBehaviour behaviour in GameObject.scene.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+			{
+				if(!GameObject.scene.Contains(behaviour.gameObject))
+					continue;
+				if(!behaviour.started)
+				{
+					behaviour.started = true;
+					behaviour.Call("Start");
+				}
+				behaviour.Call(phase);
+			}
+		} //end Call
 
 		/// <summary>
 		/// Clears the scene, the time and the axes for a new scene.
@@ -422,7 +437,9 @@ namespace UnityEngine
 		{
 			GameObject.scene.Clear();
 			Input.axes.Clear();
-			frame = 0;
+			time = 0;
+			fixedSteps = 0;
+			frameTime = fixedDeltaTime;
 		}
 	} //end Host
 }

@@ -26,7 +26,7 @@ public class CameraTests : Scene
 		camera.GetComponent<DynamicCamera>().primaryTarget = target.transform;
 		target.transform.position = new Vector3(1, 2, 3);
 		Input.SetAxis("Mouse X", 1);
-		Host.Run(0.02f);
+		Host.Run(0.04f);
 		Near(Direction(1.8f, 0), target.transform.forward);
 
 		Input.SetAxis("Mouse Y", 1);
@@ -35,6 +35,15 @@ public class CameraTests : Scene
 		Near(new Vector3(0, 1, 0), target.transform.up);
 		Near(target.transform.position, camera.transform.position);
 		Near(Direction(181.8f, 60), camera.transform.forward);
+
+		// At 25 frames a second each frame's delta is twice as big and turns as far: 20 units, and
+		// the last 50 fps frame's one.
+		Host.frameTime = 0.04f;
+		Input.SetAxis("Mouse X", 2);
+		Host.Run(0.4f);
+		Input.SetAxis("Mouse X", 0);
+		Host.Run(0.08f);
+		Near(Direction(183.6f + 36, 0), target.transform.forward);
 	}
 
 	[Fact]
@@ -47,13 +56,23 @@ public class CameraTests : Scene
 		dynamicCamera.cameraMode = DynamicCamera.CameraMode.ManualAbsolute;
 		Input.SetAxis("Mouse X", 1);
 		Input.SetAxis("Mouse Y", 1);
-		Host.Run(1);
+		Host.Run(1.02f);
 		Vector3 angle = new Vector3(MathF.Cos(MathF.PI / 4), MathF.Sin(MathF.PI / 4), MathF.Sin(MathF.PI / 4)).normalized;
 		Near(angle * -dynamicCamera.idealDistance, camera.transform.position);
 		Near(angle, camera.transform.forward);
 
 		Host.Run(1);
 		Assert.Equal(aim.maxYAngle, aim.yAngle);
+
+		// At 100 frames a second each frame's delta is half as big and none is lost: 50 units, and
+		// the last 50 fps frame's one.
+		float xAngle = aim.xAngle;
+		Host.frameTime = 0.01f;
+		Input.SetAxis("Mouse X", 0.5f);
+		Host.Run(1);
+		Input.SetAxis("Mouse X", 0);
+		Host.Run(0.02f);
+		Assert.Equal(xAngle + 45.9f, aim.xAngle, 0.01f);
 	}
 
 	[Fact]
