@@ -55,9 +55,9 @@ public class mainfunc : MonoBehaviour {
 	float[] spsamples;
 	
 	/// <summary>
-	/// The b.
+	/// The row of spectrum bars.
 	/// </summary>
-	int b;
+	int sprow;
 	
 	/// <summary>
 	/// The movepath.
@@ -123,10 +123,10 @@ public class mainfunc : MonoBehaviour {
 		float averageval = val / 13;
 		// The five columns sit at x offsets 0, 2, 4, 6 and 8. Each call adds a row 1 unit further
 		// along z.
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x, gbase.transform.position.y, gbase.transform.position.z + 1*b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x, gbase.transform.position.y, gbase.transform.position.z + 1*sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3(1,averageval,1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		
 		float val1 = 0.0f;
 		for (int i = 13; i < 25; i++) {
@@ -138,7 +138,7 @@ public class mainfunc : MonoBehaviour {
 		{
 			averageval1=1;	
 		}
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 2, gbase.transform.position.y, gbase.transform.position.z + 1*b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 2, gbase.transform.position.y, gbase.transform.position.z + 1*sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3(1,averageval1,1);
 		
@@ -152,10 +152,10 @@ public class mainfunc : MonoBehaviour {
 			averageval2=1;	
 		}
 
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 4, gbase.transform.position.y, gbase.transform.position.z + 1*b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 4, gbase.transform.position.y, gbase.transform.position.z + 1*sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3(1,averageval2,1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		
 		float val3 = 0.0f;
 		for (int i = 37; i < 49; i++) {
@@ -166,10 +166,10 @@ public class mainfunc : MonoBehaviour {
 		{
 			averageval3=1;	
 		}
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 6, gbase.transform.position.y, gbase.transform.position.z + 1*b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 6, gbase.transform.position.y, gbase.transform.position.z + 1*sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3(1,averageval3,1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		
 		float val4 = 0.0f;
 		for (int i = 49; i < 61; i++) {
@@ -180,12 +180,12 @@ public class mainfunc : MonoBehaviour {
 		{
 			averageval4=1;	
 		}
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 8, gbase.transform.position.y, gbase.transform.position.z + 1*b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 8, gbase.transform.position.y, gbase.transform.position.z + 1*sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3(1,averageval4,1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		Debug.Log("s:"+averageval+":"+averageval1+":"+averageval2+":"+averageval3+":"+averageval4);
 		// Advances the row so the next sample lands one unit further along z.
-		b++;
+		sprow++;
 	}
 }

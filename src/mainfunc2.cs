@@ -57,9 +57,9 @@ public class mainfunc2 : MonoBehaviour
 	float[] spsamples;
 	
 	/// <summary>
-	/// The b.
+	/// The row of spectrum bars.
 	/// </summary>
-	int b;
+	int sprow;
 	
 	/// <summary>
 	/// The smovepath.
@@ -77,14 +77,14 @@ public class mainfunc2 : MonoBehaviour
 	Transform[] nextmovepath = new Transform[15];
 	
 	/// <summary>
-	/// The a.
+	/// The block's place in the chunk being built.
 	/// </summary>
-	int a;
+	int chunkblock;
 	
 	/// <summary>
-	/// The c.
+	/// The number of the next chunk's first block.
 	/// </summary>
-	int c;
+	int chunkstart;
 	
 	/// <summary>
 	/// The spsamples2.
@@ -92,14 +92,14 @@ public class mainfunc2 : MonoBehaviour
 	float[][] spsamples2 = new float[1000][];
 	
 	/// <summary>
-	/// The deltacount.
+	/// The time of the last tick.
 	/// </summary>
-	float deltacount;
+	float lasttick;
 	
 	/// <summary>
-	/// The firstflag.
+	/// The number of the setup frame and ticks so far.
 	/// </summary>
-	int firstflag;
+	int tickcount;
 	
 	/// <summary>
 	/// The spcount.
@@ -111,10 +111,10 @@ public class mainfunc2 : MonoBehaviour
 	/// </summary>
 	void Start ()
 	{
-		// firstflag counts the setup frame and each 5-second tick. deltacount holds the time of
+		// tickcount counts the setup frame and each 5-second tick. lasttick holds the time of
 		// the last tick.
-		firstflag = 0;
-		deltacount = Time.time;
+		tickcount = 0;
+		lasttick = Time.time;
 		Debug.Log ("d:" + Time.time);
 	}
 	
@@ -134,8 +134,8 @@ public class mainfunc2 : MonoBehaviour
 	{
 		// Runs only on the first fixed frame. It lays a straight 30-block run-in from z -1500 to
 		// -50 and flies it over 10 seconds.
-		if (firstflag < 1) {
-			firstflag++;
+		if (tickcount < 1) {
+			tickcount++;
 			Debug.Log ("READY TO BEGIN.");
 			for (int i = 0; i < 30; i++) {
 				
@@ -148,66 +148,66 @@ public class mainfunc2 : MonoBehaviour
 			iTween.MoveTo (planebase, iTween.Hash ("path", smovepath, "time", 10, "easetype", iTween.EaseType.linear, "lookahead", .0001, "orientToPath", true, "lookTime", .01, "islocal", true, "movetopath", false));
 		}
 		
-		if (Time.time - deltacount > 5) {
-			firstflag++;
-			deltacount = Time.time;
+		if (Time.time - lasttick > 5) {
+			tickcount++;
+			lasttick = Time.time;
 			for (int j = 0; j < 15; j++) {
 				// The chunk built on the previous tick becomes the path flown on this tick.
 				movepath [j] = nextmovepath [j];
 			}
-			// On the first tick (firstflag 2) nextmovepath is still empty. The flight starts on
+			// On the first tick (tickcount 2) nextmovepath is still empty. The flight starts on
 			// the next tick, once a chunk exists.
-			if (firstflag >= 3) {
+			if (tickcount >= 3) {
 				iTween.MoveTo (planebase, iTween.Hash ("path", movepath, "time", 5, "easetype", iTween.EaseType.linear, "lookahead", .0001, "orientToPath", true, "lookTime", .01, "islocal", true, "movetopath", true));
 				for (int j = 0; j < 15; j++) {
-					// a still holds 15 from the last build loop, so this removes gblock(c-45)
-					// through gblock(c-31). That is the chunk two behind the one now flown. With c
-					// = 60 it removes gblock15 to gblock29. On early ticks the names are negative
-					// and no block has them.
-					Destroy (GameObject.Find ("gblock" + (a + c + j - 60)));	
+					// chunkblock still holds 15 from the last build loop, so this removes
+					// gblock(chunkstart-45) through gblock(chunkstart-31). That is the chunk two
+					// behind the one now flown. With chunkstart = 60 it removes gblock15 to gblock29.
+					// On early ticks the names are negative and no block has them.
+					Destroy (GameObject.Find ("gblock" + (chunkblock + chunkstart + j - 60)));	
 				}
 			}
-			for (a =0; a < 15; a++) {
-				if (a % 5 == 0) {
-					// c only changes between chunks, and c is a multiple of 15. So the
+			for (chunkblock =0; chunkblock < 15; chunkblock++) {
+				if (chunkblock % 5 == 0) {
+					// chunkstart only changes between chunks, and is a multiple of 15. So the
 					// block03/block01 switch and the fifth-block pattern match those in mainfunc.
-					if (c < 200) {
-						gblock = Instantiate (block03, new Vector3 (gbase.transform.position.x + 1 * Mathf.Sin ((c + a) / 3f) * 50, gbase.transform.position.y + 1 * Mathf.Sin ((c + a) / 3f) * 3, gbase.transform.position.z + 50 * (c + a)), gbase.transform.rotation) as GameObject;
+					if (chunkstart < 200) {
+						gblock = Instantiate (block03, new Vector3 (gbase.transform.position.x + 1 * Mathf.Sin ((chunkstart + chunkblock) / 3f) * 50, gbase.transform.position.y + 1 * Mathf.Sin ((chunkstart + chunkblock) / 3f) * 3, gbase.transform.position.z + 50 * (chunkstart + chunkblock)), gbase.transform.rotation) as GameObject;
 					} else {
-						gblock = Instantiate (block01, new Vector3 (gbase.transform.position.x + 1 * Mathf.Sin ((c + a) / 3f) * 50, gbase.transform.position.y + 1 * Mathf.Sin ((c + a) / 3f) * 3, gbase.transform.position.z + 50 * (c + a)), gbase.transform.rotation) as GameObject;
+						gblock = Instantiate (block01, new Vector3 (gbase.transform.position.x + 1 * Mathf.Sin ((chunkstart + chunkblock) / 3f) * 50, gbase.transform.position.y + 1 * Mathf.Sin ((chunkstart + chunkblock) / 3f) * 3, gbase.transform.position.z + 50 * (chunkstart + chunkblock)), gbase.transform.rotation) as GameObject;
 					}
 				} else {
-					gblock = Instantiate (block02, new Vector3 (gbase.transform.position.x + 1 * Mathf.Sin ((c + a) / 3f) * 50, gbase.transform.position.y + 1 * Mathf.Sin ((c + a) / 3f) * 3, gbase.transform.position.z + 50 * (c + a)), gbase.transform.rotation) as GameObject;
+					gblock = Instantiate (block02, new Vector3 (gbase.transform.position.x + 1 * Mathf.Sin ((chunkstart + chunkblock) / 3f) * 50, gbase.transform.position.y + 1 * Mathf.Sin ((chunkstart + chunkblock) / 3f) * 3, gbase.transform.position.z + 50 * (chunkstart + chunkblock)), gbase.transform.rotation) as GameObject;
 				}
 				gblock.transform.parent = gbase.transform;
-				gblock.name = "gblock" + (a+c);
-				if (a > 0) {
+				gblock.name = "gblock" + (chunkblock+chunkstart);
+				if (chunkblock > 0) {
 					// Only blocks inside a chunk face their predecessor. The first block of each
 					// chunk keeps gbase's rotation.
-					gblock.transform.LookAt (GameObject.Find ("gblock" + (a+c - 1)).transform);
+					gblock.transform.LookAt (GameObject.Find ("gblock" + (chunkblock+chunkstart - 1)).transform);
 				}
-				nextmovepath [a] = gblock.transform;
+				nextmovepath [chunkblock] = gblock.transform;
 				
 			
 				
 			}
-			// a ends at 15, so c moves to the start of the next chunk.
-			c += a;
+			// chunkblock ends at 15, so chunkstart moves to the start of the next chunk.
+			chunkstart += chunkblock;
 			Debug.Log("spcount:"+spcount);
-			float xl=0;
+			float spsum=0;
 			// Sums bin 0 of every spectrum frame stored since the last tick. With a 0.02 s fixed
 			// step, that is about 250 frames per 5 seconds, within the 1000 slots.
 			for(int x=0;x<spcount;x++)
 			{
-				xl+=spsamples2[x][0];
+				spsum+=spsamples2[x][0];
 			}
-			Debug.Log("xl:"+xl);
+			Debug.Log("xl:"+spsum);
 			
 			// spcount restarts each tick, so only the frames since the last tick are stored.
 			spcount=0;
 		}
-		float[] zz=audio.GetSpectrumData (64, 0, FFTWindow.BlackmanHarris);
-		if(zz.Length>0&&zz!=null)
+		float[] spframe=audio.GetSpectrumData (64, 0, FFTWindow.BlackmanHarris);
+		if(spframe.Length>0&&spframe!=null)
 		{
 			
 		spsamples2[spcount]=audio.GetSpectrumData (64, 0, FFTWindow.BlackmanHarris);
@@ -226,10 +226,10 @@ public class mainfunc2 : MonoBehaviour
 			val += Mathf.Log (spsamples [i]);
 		}
 		float averageval = val / 13;
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x, gbase.transform.position.y, gbase.transform.position.z + 1 * b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x, gbase.transform.position.y, gbase.transform.position.z + 1 * sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3 (1, averageval, 1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		
 		float val1 = 0.0f;
 		for (int i = 13; i < 25; i++) {
@@ -239,7 +239,7 @@ public class mainfunc2 : MonoBehaviour
 		if (averageval1 == float.NegativeInfinity) {
 			averageval1 = 1;	
 		}
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 2, gbase.transform.position.y, gbase.transform.position.z + 1 * b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 2, gbase.transform.position.y, gbase.transform.position.z + 1 * sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3 (1, averageval1, 1);
 		
@@ -252,10 +252,10 @@ public class mainfunc2 : MonoBehaviour
 			averageval2 = 1;	
 		}
 		
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 4, gbase.transform.position.y, gbase.transform.position.z + 1 * b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 4, gbase.transform.position.y, gbase.transform.position.z + 1 * sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3 (1, averageval2, 1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		
 		float val3 = 0.0f;
 		for (int i = 37; i < 49; i++) {
@@ -265,10 +265,10 @@ public class mainfunc2 : MonoBehaviour
 		if (averageval3 == float.NegativeInfinity) {
 			averageval3 = 1;	
 		}
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 6, gbase.transform.position.y, gbase.transform.position.z + 1 * b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 6, gbase.transform.position.y, gbase.transform.position.z + 1 * sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3 (1, averageval3, 1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		
 		float val4 = 0.0f;
 		for (int i = 49; i < 61; i++) {
@@ -278,11 +278,11 @@ public class mainfunc2 : MonoBehaviour
 		if (averageval4 == float.NegativeInfinity) {
 			averageval4 = 1;	
 		}
-		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 8, gbase.transform.position.y, gbase.transform.position.z + 1 * b), gbase.transform.rotation) as GameObject;
+		spblock = Instantiate (spblock01, new Vector3 (gbase.transform.position.x + 8, gbase.transform.position.y, gbase.transform.position.z + 1 * sprow), gbase.transform.rotation) as GameObject;
 		spblock.transform.parent = gbase.transform;
 		spblock.transform.localScale = new Vector3 (1, averageval4, 1);
-		spblock.name = "spblock" + b;
+		spblock.name = "spblock" + sprow;
 		Debug.Log ("s:" + averageval + ":" + averageval1 + ":" + averageval2 + ":" + averageval3 + ":" + averageval4);
-		b++;
+		sprow++;
 	}
 }
